@@ -37,6 +37,7 @@ public class Finger : MonoBehaviour
         cpos.z = 0;
         var dir = cpos - lastPos;
         var other = dir.magnitude;
+        Hitting = false;
         // A jump longer than .2 units is also checked every .1 units along the way, so a fast drag
         // cannot skip over a thin wall between frames.
         if (other > .2f)
@@ -57,9 +58,8 @@ public class Finger : MonoBehaviour
             // Twelve points at 30 degree steps, each Rad (.075) from the centre.
             float ang = j * ((float) Math.PI/6);
             Vector3 add = new Vector3(Mathf.Sin(ang)*Rad, Mathf.Cos(ang)*Rad, 0);
-            // Stops at the first point that hits; otherwise Hitting ends as the result of the last
-            // point.
-            Hitting = world.GetHit(cpos + add);
+            // Stops at the first point that hits; a hit found earlier in the frame stays.
+            Hitting |= world.GetHit(cpos + add);
             if (Hitting)
                 return;
         }

@@ -115,4 +115,18 @@ public class GameTests
         frames(.25f, 125, 50, true);
         Assert.True(state.finger.Hitting);
     }
+
+    [Fact]
+    public void FastDragAcrossAThinWallHits()
+    {
+        var state = Program.Build();
+        var piece = Program.Piece(2, 2);
+        for (var x = 0; x < 40; x++)
+            piece.sprite.texture.SetPixel(x, 11, new Color(0, 0, 0));
+        state.world.spriteInfos = new[] { piece };
+        // From y .4 to y .8 in one frame: the wall at y .55 lies between the two ends' rings.
+        frames(.25f, 90, 30, true);
+        frames(.25f, 90, 70, true);
+        Assert.True(state.finger.Hitting);
+    }
 }
