@@ -9,7 +9,7 @@ public class Finger : MonoBehaviour
 {
     public bool Hitting { get; private set; }
     public World world;
-    private const float Rad = .075f;
+    private const float Radius = .075f;
     private Vector3 lastPos;
     private bool isLocked;
 
@@ -36,14 +36,14 @@ public class Finger : MonoBehaviour
         var cpos = transform.localPosition;
         cpos.z = 0;
         var dir = cpos - lastPos;
-        var other = dir.magnitude;
+        var distance = dir.magnitude;
         Hitting = false;
         // A jump longer than .2 units is also checked every .1 units along the way, so a fast drag
         // cannot skip over a thin wall between frames.
-        if (other > .2f)
+        if (distance > .2f)
         {
             dir.Normalize();
-            for (float i = .1f; i < other - .1f; i += .1f)
+            for (float i = .1f; i < distance - .1f; i += .1f)
             {
                 check(lastPos + dir*i);
             }
@@ -55,9 +55,9 @@ public class Finger : MonoBehaviour
     {
         for (var j = 0f; j < 11.9f; j += 1f)
         {
-            // Twelve points at 30 degree steps, each Rad (.075) from the centre.
+            // Twelve points at 30 degree steps, each Radius (.075) from the centre.
             float ang = j * ((float) Math.PI/6);
-            Vector3 add = new Vector3(Mathf.Sin(ang)*Rad, Mathf.Cos(ang)*Rad, 0);
+            Vector3 add = new Vector3(Mathf.Sin(ang)*Radius, Mathf.Cos(ang)*Radius, 0);
             // Stops at the first point that hits; a hit found earlier in the frame stays.
             Hitting |= world.GetHit(cpos + add);
             if (Hitting)
