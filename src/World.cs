@@ -72,12 +72,12 @@ public class World : MonoBehaviour
         Rect txRect = sprites[imgIdx].sprite.textureRect;
         var vpos = cpos - imgIdx;
         // Maps x from -1..1 onto 0..1 across the piece's width.
-        float xx = .5f + pos.x*.5f;
+        float upos = .5f + pos.x*.5f;
         return sprites
             [imgIdx]
             .sprite
             .texture
-            .GetPixel((int) (txRect.xMin + xx*txRect.width),
+            .GetPixel((int) (txRect.xMin + upos*txRect.width),
                 (int) (txRect.yMin + vpos*txRect.height))
             .r < .5f;
     }
